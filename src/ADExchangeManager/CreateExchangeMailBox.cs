@@ -13,6 +13,11 @@ namespace TORTEZA.ADExchangeManager
         public const string CLASS_NAME = "CreateExchangeMailBox";
         public static ExceptionLogger m_objFile = new ExceptionLogger(CLASS_NAME);
 
+        private string stringKey(string p_strKey)
+        {
+            return ResourceFetcher.GetString(p_strKey);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetRootDSEProperty(string AdminUserName, string AdminPassword, string DomainName, string propertyName)
         {

@@ -49,7 +49,7 @@ namespace TORTEZA.ADExchangeManager
         {
             /// Exchange server path
             string Path = null;
-            string[] PageProperties = null;
+            string[] Conditions = null;
             DirectoryEntry Exch_de = null;
             try
             {
@@ -62,46 +62,46 @@ namespace TORTEZA.ADExchangeManager
                 Exch_de = new DirectoryEntry(Path);
                 Exch_de.Username = AdminUserName;
                 Exch_de.Password = AdminPassword;
-                PageProperties = new string[1];
-                PageProperties[0] = stringKey("4254");
+                Conditions = new string[1];
+                Conditions[0] = stringKey("4254");
             }
             catch (Exception ex)
             {
                 m_objFile.LogError(CLASS_NAME, stringKey("4328"), ex);
             }
-            return FindDirectoryEntries(PageProperties, SearchScope.Subtree, Exch_de);
+            return FindDirectoryEntries(Conditions, SearchScope.Subtree, Exch_de);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private SearchResultCollection RetrieveStorageGroupsForExchangeServer(DirectoryEntry ExchangeServerDirectoryEntry)
         {
-            string[] PageProperties = null;
+            string[] Conditions = null;
             try
             {
-                PageProperties = new string[1];
-                PageProperties[0] = stringKey("4376");
+                Conditions = new string[1];
+                Conditions[0] = stringKey("4376");
             }
             catch (Exception ex)
             {
                 m_objFile.LogError(CLASS_NAME, stringKey("4446"), ex);
             }
-            return FindDirectoryEntries(PageProperties, SearchScope.Subtree, ExchangeServerDirectoryEntry);
+            return FindDirectoryEntries(Conditions, SearchScope.Subtree, ExchangeServerDirectoryEntry);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private SearchResultCollection RetrieveStoresOfExchangeServer(DirectoryEntry ExchangeStorageGroupDirEntry)
         {
-            string[] PageProperties = null;
+            string[] Conditions = null;
             try
             {
-                PageProperties = new string[1];
-                PageProperties[0] = stringKey("4526");
+                Conditions = new string[1];
+                Conditions[0] = stringKey("4526");
             }
             catch (Exception ex)
             {
                 m_objFile.LogError(CLASS_NAME, stringKey("4592"), ex);
             }
-            return FindDirectoryEntries(PageProperties, SearchScope.Subtree, ExchangeStorageGroupDirEntry);
+            return FindDirectoryEntries(Conditions, SearchScope.Subtree, ExchangeStorageGroupDirEntry);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -223,19 +223,19 @@ namespace TORTEZA.ADExchangeManager
                     throw new Exception(stringKey("5178"));
 
                 // SET ACCOUNTS
-                string legDN = (string)User.Properties[stringKey("1708")][0];
+                string sAMAccountName = (string)User.Properties[stringKey("1708")][0];
 
                 if (!User.Properties.Contains(stringKey("5228")))
                 {
                     if (!User.Properties.Contains(stringKey("786")))
                     {
-                        User.Properties[stringKey("786")].Add(legDN);
+                        User.Properties[stringKey("786")].Add(sAMAccountName);
                     }
                     else
                     {
                         if (User.Properties[stringKey("786")].Value == null)
                         {
-                            User.Properties[stringKey("786")].Value = legDN;
+                            User.Properties[stringKey("786")].Value = sAMAccountName;
                         }
                     }
 
@@ -245,7 +245,7 @@ namespace TORTEZA.ADExchangeManager
                     string UpdatedStorageName = (string)MailStore_de.Properties[stringKey("5266")][0];
 
                     string path = MSExchangeServerPath;
-                    string emailProp = path.Substring(0, path.IndexOf(stringKey("5304"))) + stringKey("5314") + legDN;
+                    string legacyExchangeDN = path.Substring(0, path.IndexOf(stringKey("5304"))) + stringKey("5314") + sAMAccountName;
 
                     string StorePath = MSExchangeServerPath;
                     int LastPathIndex = MSExchangeServerPath.LastIndexOf(stringKey("5304"));
@@ -255,7 +255,7 @@ namespace TORTEZA.ADExchangeManager
                     User.Properties[stringKey("1320")].Value = stringKey("872") + MailID;
                     User.Properties[stringKey("742")].Value = path;
                     User.Properties[stringKey("5370")].Value = MailNickName;
-                    User.Properties[stringKey("1352")].Value = emailProp;
+                    User.Properties[stringKey("1352")].Value = legacyExchangeDN;
                     User.Properties[stringKey("1778")].Value = MailID;
                     User.Properties[stringKey("5398")].Value = true;
                     Guid guidvalue = System.Guid.NewGuid();
@@ -292,7 +292,7 @@ namespace TORTEZA.ADExchangeManager
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Dictionary<string, ArrayList> GetExchangeServerPathsAndMailsStorePaths(string AdminUserName, string AdminPassword, string DomainName)
         {
-            Dictionary<string, ArrayList> ExchangeServerPathsWithRelevantPropA_MailPaths = new Dictionary<string, ArrayList>();
+            Dictionary<string, ArrayList> ExchangeServerPathsAndMailsStorePaths = new Dictionary<string, ArrayList>();
             string ExchSrvPathKey = null;
             ArrayList listA;
             int iMailStorePathCount = 0;
@@ -336,51 +336,51 @@ namespace TORTEZA.ADExchangeManager
                                     {
 
                                         ///    Storage Groups
-                                        SearchResultCollection Page_Sr_Coll = RetrieveStorageGroupsForExchangeServer(curSrchR_de);
+                                        SearchResultCollection StorageGroup_Sr_Coll = RetrieveStorageGroupsForExchangeServer(curSrchR_de);
 
-                                        if (Page_Sr_Coll != null && Page_Sr_Coll.Count > 0)
+                                        if (StorageGroup_Sr_Coll != null && StorageGroup_Sr_Coll.Count > 0)
                                         {
-                                            IEnumerator iePage = Page_Sr_Coll.GetEnumerator();
+                                            IEnumerator ieStorageGroup = StorageGroup_Sr_Coll.GetEnumerator();
                                             listA = new ArrayList();
                                             iMailStorePathCount = 0;
-                                            while (iePage.MoveNext())
+                                            while (ieStorageGroup.MoveNext())
                                             {
                                                 /// Storage groups
-                                                object eObj_Sr = iePage.Current;
-                                                if (eObj_Sr == null)
+                                                object eStorageGroup_Sr = ieStorageGroup.Current;
+                                                if (eStorageGroup_Sr == null)
                                                     m_objFile.LogError(CLASS_NAME, stringKey("5782"), stringKey("6152"));
                                                 else
                                                 {
-                                                    SearchResult curSrchObj = (SearchResult)eObj_Sr;
-                                                    DirectoryEntry curSrchObj_de = curSrchObj.GetDirectoryEntry();
-                                                    if (curSrchObj_de == null)
+                                                    SearchResult curSrchStorageGroup = (SearchResult)eStorageGroup_Sr;
+                                                    DirectoryEntry curSrchStorageGroup_de = curSrchStorageGroup.GetDirectoryEntry();
+                                                    if (curSrchStorageGroup_de == null)
                                                         m_objFile.LogError(CLASS_NAME, stringKey("5782"), stringKey("6230"));
                                                     else
                                                     {
-                                                        curSrchObj_de.Username = AdminUserName;
-                                                        curSrchObj_de.Password = AdminPassword;
+                                                        curSrchStorageGroup_de.Username = AdminUserName;
+                                                        curSrchStorageGroup_de.Password = AdminPassword;
                                                         ///    Mail Stores
-                                                        SearchResultCollection Page_Subpage_Sr_Coll = RetrieveStoresOfExchangeServer(curSrchObj_de);
-                                                        if (Page_Subpage_Sr_Coll != null && Page_Subpage_Sr_Coll.Count > 0)
+                                                        SearchResultCollection MailStore_Sr_Coll = RetrieveStoresOfExchangeServer(curSrchStorageGroup_de);
+                                                        if (MailStore_Sr_Coll != null && MailStore_Sr_Coll.Count > 0)
                                                         {
-                                                            IEnumerator iePS = Page_Subpage_Sr_Coll.GetEnumerator();
-                                                            while (iePS.MoveNext())
+                                                            IEnumerator ieMailStore = MailStore_Sr_Coll.GetEnumerator();
+                                                            while (ieMailStore.MoveNext())
                                                             {
                                                                 /// Storage group mail stores
-                                                                object ePS_Obj_Sr = iePS.Current;
-                                                                if (ePS_Obj_Sr == null)
+                                                                object eMailStore_Sr = ieMailStore.Current;
+                                                                if (eMailStore_Sr == null)
                                                                     m_objFile.LogError(CLASS_NAME, stringKey("5782"), stringKey("6326"));
                                                                 else
                                                                 {
-                                                                    SearchResult curSrchPSObj = (SearchResult)ePS_Obj_Sr;
-                                                                    DirectoryEntry curSrchPSObj_de = curSrchPSObj.GetDirectoryEntry();
-                                                                    if (curSrchPSObj_de == null)
+                                                                    SearchResult curSrchMailStore = (SearchResult)eMailStore_Sr;
+                                                                    DirectoryEntry curSrchMailStore_de = curSrchMailStore.GetDirectoryEntry();
+                                                                    if (curSrchMailStore_de == null)
                                                                         m_objFile.LogError(CLASS_NAME, stringKey("5782"), stringKey("6388"));
                                                                     else
                                                                     {
-                                                                        curSrchPSObj_de.Username = AdminUserName;
-                                                                        curSrchPSObj_de.Password = AdminPassword;
-                                                                        listA.Add(curSrchPSObj_de.Path);
+                                                                        curSrchMailStore_de.Username = AdminUserName;
+                                                                        curSrchMailStore_de.Password = AdminPassword;
+                                                                        listA.Add(curSrchMailStore_de.Path);
                                                                         iMailStorePathCount++;
                                                                     }
                                                                 }
@@ -388,12 +388,12 @@ namespace TORTEZA.ADExchangeManager
                                                         }
                                                         else
                                                         {
-                                                            m_objFile.LogError(CLASS_NAME, stringKey("5782"), stringKey("6468") + curSrchObj_de.Path + stringKey("4186"));
+                                                            m_objFile.LogError(CLASS_NAME, stringKey("5782"), stringKey("6468") + curSrchStorageGroup_de.Path + stringKey("4186"));
                                                         }
                                                     }
                                                 }
                                             }
-                                            ExchangeServerPathsWithRelevantPropA_MailPaths.Add(ExchSrvPathKey, listA);
+                                            ExchangeServerPathsAndMailsStorePaths.Add(ExchSrvPathKey, listA);
                                         }
                                         else
                                         {
@@ -402,25 +402,25 @@ namespace TORTEZA.ADExchangeManager
                                     }
                                     else
                                     {
-                                        object objHOM = curSrchR_de.Properties[stringKey("6682")].Value;
-                                        if (objHOM != null)
+                                        object objHostServerBL = curSrchR_de.Properties[stringKey("6682")].Value;
+                                        if (objHostServerBL != null)
                                         {
-                                            int iHOMCount = curSrchR_de.Properties[stringKey("6682")].Count;
-                                            if (iHOMCount > 0)
+                                            int iHostServerBLCount = curSrchR_de.Properties[stringKey("6682")].Count;
+                                            if (iHostServerBLCount > 0)
                                             {
                                                 listA = new ArrayList();
-                                                for (int i = 0; i < iHOMCount; i++)
+                                                for (int i = 0; i < iHostServerBLCount; i++)
                                                 {
-                                                    object curHom = curSrchR_de.Properties[stringKey("6682")][i];
-                                                    if(curHom != null)
+                                                    object curHostServerBL = curSrchR_de.Properties[stringKey("6682")][i];
+                                                    if(curHostServerBL != null)
                                                     {
-                                                        string strCHom = curHom.ToString();
-                                                        strCHom = strCHom.Substring(strCHom.IndexOf(',') + 1);
-                                                        strCHom = stringKey("268") + DomainName + stringKey("4192") + strCHom;
-                                                        listA.Add(strCHom);
+                                                        string strMailStorePath = curHostServerBL.ToString();
+                                                        strMailStorePath = strMailStorePath.Substring(strMailStorePath.IndexOf(',') + 1);
+                                                        strMailStorePath = stringKey("268") + DomainName + stringKey("4192") + strMailStorePath;
+                                                        listA.Add(strMailStorePath);
                                                     }
                                                 }
-                                                ExchangeServerPathsWithRelevantPropA_MailPaths.Add(ExchSrvPathKey, listA);
+                                                ExchangeServerPathsAndMailsStorePaths.Add(ExchSrvPathKey, listA);
                                             }
 
                                         }
@@ -441,7 +441,7 @@ namespace TORTEZA.ADExchangeManager
             {
                 m_objFile.LogError(CLASS_NAME, stringKey("5782"), stringKey("4122") + DomainName + stringKey("4186"), ex);
             }
-            return ExchangeServerPathsWithRelevantPropA_MailPaths;
+            return ExchangeServerPathsAndMailsStorePaths;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -452,28 +452,28 @@ namespace TORTEZA.ADExchangeManager
             {
                 if (ExchangeServerDirEntry != null)
                 {
-                    object exs_Hexv = ExchangeServerDirEntry.Properties[stringKey("6974")].Value;
-                    if (exs_Hexv != null)
+                    object objSerialNumber = ExchangeServerDirEntry.Properties[stringKey("6974")].Value;
+                    if (objSerialNumber != null)
                     {
-                        string sHexv = exs_Hexv.ToString();
-                        sHexv = sHexv.Substring(0, sHexv.IndexOf('.'));
+                        string sMajorVersion = objSerialNumber.ToString();
+                        sMajorVersion = sMajorVersion.Substring(0, sMajorVersion.IndexOf('.'));
 
-                        if (!string.IsNullOrEmpty(sHexv))
+                        if (!string.IsNullOrEmpty(sMajorVersion))
                         {
-                            if (sHexv.Contains(stringKey("7002")))
+                            if (sMajorVersion.Contains(stringKey("7002")))
                             {
-                                sHexv = stringKey("6122"); ;
-                                strExchVer = sHexv;
+                                sMajorVersion = stringKey("6122"); ;
+                                strExchVer = sMajorVersion;
                             }
-                            else if (sHexv.Contains(stringKey("7010")))
+                            else if (sMajorVersion.Contains(stringKey("7010")))
                             {
-                                sHexv = stringKey("7016");
-                                strExchVer = sHexv;
+                                sMajorVersion = stringKey("7016");
+                                strExchVer = sMajorVersion;
                             }
-                            else if (sHexv.Contains(stringKey("7046")))
+                            else if (sMajorVersion.Contains(stringKey("7046")))
                             {
-                                sHexv = stringKey("7052");
-                                strExchVer = sHexv;
+                                sMajorVersion = stringKey("7052");
+                                strExchVer = sMajorVersion;
                             }
                             else
                             {

@@ -247,10 +247,6 @@ namespace TORTEZA.ADExchangeManager
                     string path = MSExchangeServerPath;
                     string legacyExchangeDN = path.Substring(0, path.IndexOf(stringKey("5304"))) + stringKey("5314") + sAMAccountName;
 
-                    string StorePath = MSExchangeServerPath;
-                    int LastPathIndex = MSExchangeServerPath.LastIndexOf(stringKey("5304"));
-                    StorePath = StorePath.Substring((LastPathIndex + 3));
-
                     User.Properties[stringKey("5352")].Value = UpdatedStorageName;
                     User.Properties[stringKey("1320")].Value = stringKey("872") + MailID;
                     User.Properties[stringKey("742")].Value = path;
@@ -462,18 +458,15 @@ namespace TORTEZA.ADExchangeManager
                         {
                             if (sMajorVersion.Contains(stringKey("7002")))
                             {
-                                sMajorVersion = stringKey("6122"); ;
-                                strExchVer = sMajorVersion;
+                                strExchVer = stringKey("6122");
                             }
                             else if (sMajorVersion.Contains(stringKey("7010")))
                             {
-                                sMajorVersion = stringKey("7016");
-                                strExchVer = sMajorVersion;
+                                strExchVer = stringKey("7016");
                             }
                             else if (sMajorVersion.Contains(stringKey("7046")))
                             {
-                                sMajorVersion = stringKey("7052");
-                                strExchVer = sMajorVersion;
+                                strExchVer = stringKey("7052");
                             }
                             else
                             {
@@ -520,7 +513,7 @@ namespace TORTEZA.ADExchangeManager
                         if (listA.Count > 0)
                         {
                             listDict = new Dictionary<string, string>();
-                            for (int i = 0; i < listA.Count;)
+                            for (int i = 0; i < listA.Count; i++)
                             {
                                 try
                                 {
@@ -541,7 +534,6 @@ namespace TORTEZA.ADExchangeManager
                                 {
                                     m_objFile.LogError(CLASS_NAME, stringKey("7104"), stringKey("7194"), ex);
                                 }
-                                i++;
                             }
                         }
                     }
